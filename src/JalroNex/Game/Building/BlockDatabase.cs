@@ -19,7 +19,7 @@ namespace JalroNex.Game.Building
         private void Awake()
         {
             if (_blocks is null)
-                _blocks = new List<BlockData>(Resources.LoadAll<BlockData>(BLOCKS_RESOURCE_FOLDER_PATH));
+                _blocks = new List<BlockData>(UnityEngine.Resources.LoadAll<BlockData>(BLOCKS_RESOURCE_FOLDER_PATH));
 
             Instance = this;
         }

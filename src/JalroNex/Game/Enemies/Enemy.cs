@@ -93,6 +93,7 @@ namespace JalroNex.Game.Enemies
                     IsWithMare = false;
                     MareInHands.transform.SetParent(null);
                     MareInHands.SetUnitActive(true);
+                    MareInHands.IsCaught = false;
                     MareInHands.transform.rotation = Quaternion.identity;
                     MareInHands.MoveTo(Vector2.zero);
                 }

@@ -25,7 +25,7 @@ namespace JalroNex.Game.Enemies
 
         private void Start()
         {
-            if (_enemyDatas == null) _enemyDatas = Resources.LoadAll<EnemyData>(ENEMIES_FOLDER_PATH);
+            if (_enemyDatas == null) _enemyDatas = UnityEngine.Resources.LoadAll<EnemyData>(ENEMIES_FOLDER_PATH);
 
             Instance = this;
         }
