@@ -1,12 +1,10 @@
 using System.Collections.Generic;
-using JalroNex.Game.Building;
 using JalroNex.Game.Enemies;
 using JalroNex.Game.Resources;
 using JalroNex.Game.Units;
 using JalroNex.Intro;
 using TMPro;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.Audio;
 using UnityEngine.Tilemaps;
 using UnityEngine.UI;

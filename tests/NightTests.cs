@@ -1,4 +1,3 @@
-using System.Linq;
 using JalroNex.Game.Enemies;
 using JalroNex.Game.Units;
 using UnityEngine;

@@ -18,7 +18,6 @@ namespace LitMotion
     {
         internal int Id;
 
-        public bool IsActive() => Engine.MotionActive(Id);
         public void Cancel() => Engine.CancelMotion(Id);
     }
 

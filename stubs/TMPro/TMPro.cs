@@ -13,9 +13,6 @@ namespace TMPro
 
         [NonSerialized] private readonly Dictionary<int, Vector3> _charOffsets = new Dictionary<int, Vector3>();
 
-        /// <summary>Host side: how far each animated character is moved from its place.</summary>
-        public IReadOnlyDictionary<int, Vector3> charOffsets => _charOffsets;
-
         internal void SetCharOffset(int index, Vector3 offset) => _charOffsets[index] = offset;
     }
 

@@ -25,13 +25,9 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
     /// <summary>Resumes at the first frame at least this many seconds of game time later; one
     /// instance can be yielded again and again.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float _seconds;
 

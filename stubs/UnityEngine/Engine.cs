@@ -25,7 +25,7 @@ namespace UnityEngine
         public static bool HasQuit { get; internal set; }
         public static Texture2D CursorTexture { get; internal set; }
         /// <summary>The UI object under the pointer, if any.</summary>
-        public static GameObject PointerTarget { get; private set; }
+        internal static GameObject PointerTarget { get; private set; }
         public static Scene ActiveScene { get; private set; }
 
         internal static readonly List<Transform> _roots = new List<Transform>();
@@ -276,8 +276,6 @@ namespace UnityEngine
             return _lastMotion;
         }
 
-        internal static bool MotionActive(int id) => _motions.Any(m => m.id == id);
-
         internal static void CancelMotion(int id) => _motions.RemoveAll(m => m.id == id);
 
         private static void Hover()
@@ -410,7 +408,7 @@ namespace UnityEngine
         /// <summary>Public and [SerializeField] fields of the game's types; every field of the
         /// stand-in's own but [NonSerialized] ones.</summary>
         private static bool Serialized(FieldInfo field) =>
-            !field.IsInitOnly && !field.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(field.FieldType) &&
+            !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(field.FieldType) &&
             (field.DeclaringType.Assembly == typeof(Engine).Assembly || field.IsPublic || field.IsDefined(typeof(SerializeField)));
 
         private static object Remap(object value, Dictionary<Object, Object> map)
@@ -441,7 +439,7 @@ namespace UnityEngine
                 if (!Serialized(field) || field.GetValue(target) != null) continue;
                 if (type == typeof(string)) field.SetValue(target, "");
                 else if (type.IsArray) field.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
-                else if (type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly)
+                else if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly)
                 {
                     var made = Activator.CreateInstance(type, true);
                     InitSerialized(made);

@@ -42,8 +42,6 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) =>
             (target as GameObject ?? ((Component)target).gameObject).transform.Root.gameObject._keep = true;
 
-        public static GameObject Instantiate(GameObject original) => Engine.Clone(original, null, null);
-
         /// <summary>Keeps the original's local position under the parent.</summary>
         public static GameObject Instantiate(GameObject original, Transform parent) => Engine.Clone(original, parent, null);
 
