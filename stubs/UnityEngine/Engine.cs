@@ -433,17 +433,19 @@ namespace UnityEngine
         internal static void InitSerialized(object target)
         {
             for (var declaring = target.GetType(); declaring.Assembly != typeof(Engine).Assembly && declaring != typeof(object); declaring = declaring.BaseType)
-            foreach (var field in declaring.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                var type = field.FieldType;
-                if (!Serialized(field) || field.GetValue(target) != null) continue;
-                if (type == typeof(string)) field.SetValue(target, "");
-                else if (type.IsArray) field.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
-                else if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly)
+                foreach (var field in declaring.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    var made = Activator.CreateInstance(type, true);
-                    InitSerialized(made);
-                    field.SetValue(target, made);
+                    var type = field.FieldType;
+                    if (!Serialized(field) || field.GetValue(target) != null) continue;
+                    if (type == typeof(string)) field.SetValue(target, "");
+                    else if (type.IsArray) field.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+                    else if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly)
+                    {
+                        var made = Activator.CreateInstance(type, true);
+                        InitSerialized(made);
+                        field.SetValue(target, made);
+                    }
                 }
             }
         }
