@@ -94,6 +94,7 @@ public class BlockInfoPanel : MonoBehaviour
     /// </summary>
     public void ShowInfo(string text, float x)
     {
+        _currentBlock = null;
         NameText.text = string.Empty;
         DurabilityText.text = string.Empty;
         CraftText.text = string.Empty;

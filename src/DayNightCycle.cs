@@ -42,6 +42,8 @@ public class DayNightCycle : MonoBehaviour
     // Either day or night based on current cycle
     private float _currentPeriodDuration;
 
+    private readonly CompositeMotionHandle _motionHandles = new CompositeMotionHandle();
+
     private static readonly int LowTimeHash = Animator.StringToHash("LowTime");
     private static readonly int DayAnimHash = Animator.StringToHash("Day");
 
@@ -105,6 +107,7 @@ public class DayNightCycle : MonoBehaviour
     private void OnDestroy()
     {
         StopAllCoroutines();
+        _motionHandles.Cancel();
     }
 
     private void Update()
@@ -178,23 +181,23 @@ public class DayNightCycle : MonoBehaviour
             yield return new WaitUntil(() => WorldTime == WorldTime.Night);
 
             // Darkens over 4 seconds to the configured alpha.
-            LMotion.Create(0f, _alpha, 4f).Bind(alpha =>
+            _motionHandles.Add(LMotion.Create(0f, _alpha, 4f).Bind(alpha =>
             {
                 var color = _blackScreen.color;
                 color.a = alpha;
                 _blackScreen.color = color;
-            });
+            }));
 
             // to 0 alpha
             yield return new WaitUntil(() => WorldTime == WorldTime.Day);
 
             // Brightens back over 2 seconds.
-            LMotion.Create(_alpha, 0f, 2f).Bind(alpha =>
+            _motionHandles.Add(LMotion.Create(_alpha, 0f, 2f).Bind(alpha =>
             {
                 var color = _blackScreen.color;
                 color.a = alpha;
                 _blackScreen.color = color;
-            });
+            }));
         }
     }
 

@@ -146,8 +146,9 @@ namespace UnityEngine
         /// all in execution order.</summary>
         public static void LoadScene(int index)
         {
-            foreach (var root in _roots.ToArray())
-                if (!root.gameObject._keep) DestroyNow(root.gameObject);
+            // A root that an OnDestroy makes during the unload (a captive let go) is the old scene's too.
+            while (_roots.Find(root => !root.gameObject._keep && !root.gameObject._destroyed) is Transform root)
+                DestroyNow(root.gameObject);
             Flush();
             ActiveScene = new Scene(index, _scenes[index].name);
             _building = true;

@@ -38,6 +38,11 @@ namespace JalroNex.Game.Enemies
             DayNightCycle.Instance.WorldTimeChanged += OnWorldTimeChanged;
         }
 
+        private void OnDisable()
+        {
+            DayNightCycle.Instance.WorldTimeChanged -= OnWorldTimeChanged;
+        }
+
         private void OnWorldTimeChanged(WorldTime time)
         {
             if (time == WorldTime.Night)
