@@ -23,7 +23,7 @@ public class Session
         Engine.Output = output.WriteLine;
         Engine.PrefsFile = prefsFile;
         // A new run starts with the game's statics as a fresh player has them.
-        TestScriptWeb.lol = false;
+        TestScriptWeb.InstanceKept = false;
         Assets.Register();
         Scenes.Register();
         Engine.LoadScene(0);

@@ -76,7 +76,7 @@ public class Home : MonoBehaviour
         _infoPanel.SetActive(false);
     }
 
-    private void OnResourceChanged(ResourceData data, int arg2)
+    private void OnResourceChanged(ResourceData data, int count)
     {
         // Refreshes even while the panel is hidden so it is current when next shown.
         _infoText.text = BlockInfoPanel.GetCraftString(_craft);

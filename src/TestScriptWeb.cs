@@ -6,12 +6,12 @@ public class TestScriptWeb : MonoBehaviour
     /// <summary>
     /// Static flag so only the first instance is kept across scene loads.
     /// </summary>
-    public static bool lol = false;
+    public static bool InstanceKept = false;
     private void Start()
     {
-        if (lol) return;
+        if (InstanceKept) return;
         DontDestroyOnLoad(gameObject);
-        lol = true;
+        InstanceKept = true;
     }
     private void Update()
     {

@@ -27,8 +27,8 @@ namespace JalroNex.Game.Building
 
             foreach (BlockData blockData in BlockDatabase.Blocks)
             {
-                GameObject blockButtonPrefab = Instantiate(_blockButtonPrefab, _panelRoot);
-                BlockButton blockButton = blockButtonPrefab.GetComponent<BlockButton>();
+                GameObject blockButtonObject = Instantiate(_blockButtonPrefab, _panelRoot);
+                BlockButton blockButton = blockButtonObject.GetComponent<BlockButton>();
                 blockButton.SetInfo(blockData);
                 blockButton.SetInteractable(blockButton.Block.CheckCanCraft());
                 _blockButtons.Add(blockButton);

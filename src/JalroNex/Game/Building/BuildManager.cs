@@ -114,9 +114,9 @@ namespace JalroNex.Game.Building
             Vector3Int cell = WorldBlocks.WorldToCell(_main.ScreenToWorldPoint(Input.mousePosition));
             if (WorldBlocks.BlockExists(cell))
             {
-                foreach (var ingredien in WorldBlocks.GetBlock(cell).BlockData.Craft.Ingredients)
+                foreach (var ingredient in WorldBlocks.GetBlock(cell).BlockData.Craft.Ingredients)
                 {
-                    Resources.ResourceManager.AddResources(ingredien.Resource, ingredien.Count / 2);
+                    Resources.ResourceManager.AddResources(ingredient.Resource, ingredient.Count / 2);
                 }
                 WorldBlocks.BreakBlock(cell);
             }

@@ -61,11 +61,11 @@ namespace JalroNex.Game.Mouse
             Cursor.SetCursor(texture, hotSpot, CursorMode.Auto);
         }
 
-        private bool IsPointerOverUIElement(List<RaycastResult> eventSystemRaysastResults)
+        private bool IsPointerOverUIElement(List<RaycastResult> eventSystemRaycastResults)
         {
-            for (int i = 0; i < eventSystemRaysastResults.Count; i++)
+            for (int i = 0; i < eventSystemRaycastResults.Count; i++)
             {
-                if (eventSystemRaysastResults[i].gameObject.layer == _uiLayer)
+                if (eventSystemRaycastResults[i].gameObject.layer == _uiLayer)
                     return true;
             }
 
@@ -80,9 +80,9 @@ namespace JalroNex.Game.Mouse
         {
             PointerEventData eventData = new PointerEventData(EventSystem.current);
             eventData.position = Input.mousePosition;
-            List<RaycastResult> raysastResults = new List<RaycastResult>();
-            EventSystem.current.RaycastAll(eventData, raysastResults);
-            return raysastResults;
+            List<RaycastResult> raycastResults = new List<RaycastResult>();
+            EventSystem.current.RaycastAll(eventData, raycastResults);
+            return raycastResults;
         }
     }
 }
