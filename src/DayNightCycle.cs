@@ -94,8 +94,6 @@ public class DayNightCycle : MonoBehaviour
 
     private void Start()
     {
-        var color = _blackScreen.color;
-
         _currentPeriodDuration = _dayTime * 60f;
         _currentTime = 0;
 

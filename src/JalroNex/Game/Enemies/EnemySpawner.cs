@@ -70,20 +70,17 @@ namespace JalroNex.Game.Enemies
                     // All MaxCountInGen are spawned, plus one per earlier night; e.g. 4 on night
                     // 1, 6 on night 3.
                     int maxCountInGen = enemyData.MaxCountInGen + _enemySpawnDifficulty;
-                    int countInGen = maxCountInGen;
-                    
-                    Debug.Log($"\nСпавним врага: {enemyData.name} в количестве: {countInGen}\n" +
+
+                    Debug.Log($"\nСпавним врага: {enemyData.name} в количестве: {maxCountInGen}\n" +
                               $" Максимум может заспавнится: {maxCountInGen}\n Сложность: {_difficulty}");
-                    for (int i = 0; i < countInGen; i++)
+                    for (int i = 0; i < maxCountInGen; i++)
                     {
                         // Starts at index 1 and cycles; with 3 points an enemy goes to 1, 2, 0,
                         // 1...
                         spawnIndex = (int)Mathf.Repeat(spawnIndex + 1,SpawnPoints.Length);
                         Transform spawnPoint = SpawnPoints[spawnIndex];
                         // A random offset within one unit spreads enemies out on the same point.
-                        GameObject enemy =
-                            Instantiate(enemyData.Prefab, (Vector2)spawnPoint.position + Random.insideUnitCircle, Quaternion.identity);
-                        Enemy enemyComponentEnemy = enemy.GetComponent<Enemy>();
+                        Instantiate(enemyData.Prefab, (Vector2)spawnPoint.position + Random.insideUnitCircle, Quaternion.identity);
                     }
                 }
             }
